@@ -68,6 +68,10 @@ namespace TELNERA.Configuration
         /// </summary>
         public static string BusinessDbConnectionString = String.Empty;
         /// <summary>
+        /// 业务数据库驱动名称（ADO.NET 提供程序固定名称）
+        /// </summary>
+        public static string BusinessDbProviderName = String.Empty;
+        /// <summary>
         /// 业务数据库连接
         /// </summary>
         public static string BusinessDbConnection = String.Empty;
