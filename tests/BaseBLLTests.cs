@@ -55,6 +55,7 @@ namespace TELNERA.Tests
     {
         public int Id { get; set; }
         public string Text { get; set; }
+        public DayOfWeek Day { get; set; }
     }
 
     public class NoteBLL : BaseBLL<Note>
@@ -138,6 +139,13 @@ namespace TELNERA.Tests
             handedIn.ExecNonQuery(CreateItem);
             Assert.False(handedIn.Exists(7));
             File.Delete(file);
+
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            ItemBLL later = new ItemBLL(Open(Path.Combine(folder, "later.db")));
+            Assert.ThrowsAny<Exception>(() => later.ExecNonQuery(CreateItem));
+            Directory.CreateDirectory(folder);
+            later.ExecNonQuery(CreateItem);
+            Directory.Delete(folder, true);
         }
 
         [Fact]
@@ -191,6 +199,7 @@ namespace TELNERA.Tests
             ItemBLL bll = Seeded();
             Assert.Equal(new int[] { 1, 2, 3, 4, 5 }, Ids(bll.GetList()));
             Assert.Equal(new int[] { 2, 4 }, Ids(bll.GetList("Kind", "y")));
+            Assert.Equal(new int[] { 2, 4 }, Ids(bll.GetList("Id", new int[] { 2, 4 })));
             IDbDataParameter[] parameters = new IDbDataParameter[] { bll.DbHelper.MakeParameter("@k", "x") };
             Assert.Equal(new int[] { 5, 3 }, Ids(bll.GetList("Kind = @k", parameters, "Qty DESC", 2)));
 
@@ -215,6 +224,9 @@ namespace TELNERA.Tests
 
             Assert.Equal(new int[] { 4, 2 }, Ids(bll.GetList(0, 0, out recordCount, "Kind = 'y'", "Id DESC", null)));
             Assert.Equal(2, recordCount);
+
+            DataTable kinds = bll.Fill(SQLPageList.GetPageListSql("Item", "Kind", 10, 1, 2, "Kind", 1, string.Empty, "Id", true, "System.Data.SQLite"));
+            Assert.Equal(new object[] { "y", "x" }, kinds.Rows.Cast<DataRow>().Select(row => row["Kind"]).ToArray());
         }
 
         [Fact]
@@ -326,12 +338,14 @@ namespace TELNERA.Tests
         {
             DbOperator dbHelper = Open(":memory:");
             NoteBLL notes = new NoteBLL(dbHelper);
-            notes.ExecNonQuery("CREATE TABLE Note (Id INTEGER PRIMARY KEY, Text TEXT)");
+            notes.ExecNonQuery("CREATE TABLE Note (Id INTEGER PRIMARY KEY, Text TEXT, Day INTEGER)");
             Note note = new Note();
             note.Id = 1;
             note.Text = "hello";
+            note.Day = DayOfWeek.Friday;
             notes.Add(note);
             Assert.Equal("hello", ((Note)notes.Get(1)).Text);
+            Assert.Equal(DayOfWeek.Friday, ((Note)notes.Get(1)).Day);
 
             ItemBLL bll = Seeded();
             bll.ExecNonQuery(CreateItem.Replace("Item", "Archive"));

@@ -66,6 +66,7 @@ namespace TELNERA.Tests
             }
             Assert.Equal(new int[] { 1, 2, 3 }, added.ConvertAll(gen => gen.Id));
             Assert.Equal("b", ((Gen)bll.Get(2)).Name);
+            Assert.Null(bll.Get("b\\"));
 
             int recordCount;
             Assert.Equal("b", bll.GetList(1, 2, out recordCount, string.Empty, "Id DESC", null)[0].Name);

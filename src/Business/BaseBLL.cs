@@ -140,7 +140,7 @@ namespace TELNERA.Business
         public virtual object Get(object id)
         {
             if (!id.ToString().Contains("="))
-                return Get(CurrentTableName + "." + PrimaryKey + "='" + id.ToString().Replace("'", "''") + "'", null);
+                return Get(CurrentTableName + "." + PrimaryKey + "=@p0", new IDbDataParameter[] { DbHelper.MakeParameter("@p0", id.ToString()) });
             else
                 return Get(id.ToString(), null);
         }

@@ -119,6 +119,9 @@ namespace TELNERA.Sql
             {
                 connection = factory.CreateConnection();
                 connection.ConnectionString = ConnectionInfo.ConnectionString;
+            }
+            if (connection.State == ConnectionState.Closed)
+            {
                 connection.Open();
             }
             using (DbCommand command = connection.CreateCommand())

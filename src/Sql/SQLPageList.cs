@@ -26,11 +26,20 @@ namespace TELNERA.Sql
         {
             StringBuilder sqlStr = new StringBuilder();
             sqlStr.AppendLine("SELECT * FROM (");
-            sqlStr.AppendLine("SELECT " + fields + ", ROW_NUMBER() OVER (ORDER BY " + sortField + (sortType == 1 ? " DESC" : " ASC") + ") AS RowNumber");
+            sqlStr.AppendLine("SELECT " + (distinct ? "PageSource.*" : fields) + ", ROW_NUMBER() OVER (ORDER BY " + sortField + (sortType == 1 ? " DESC" : " ASC") + ") AS RowNumber");
+            if (distinct)
+            {
+                //先去重再编号
+                sqlStr.AppendLine("FROM (SELECT DISTINCT " + fields);
+            }
             sqlStr.AppendLine("FROM " + dataSource);
             if (!string.IsNullOrEmpty(filter))
             {
                 sqlStr.AppendLine("WHERE " + filter);
+            }
+            if (distinct)
+            {
+                sqlStr.AppendLine(") PageSource");
             }
             sqlStr.AppendLine(") PageTable");
             sqlStr.AppendLine("WHERE RowNumber BETWEEN " + ((pageIndex - 1) * pageSize + 1) + " AND " + (pageIndex * pageSize));

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 
@@ -37,14 +38,14 @@ namespace TELNERA.Sql
         }
 
         /// <summary>
-        /// 添加条件 name = value（值为数组时为 name IN (...)）
+        /// 添加条件 name = value（值为数组时为 name IN (...)，byte[] 除外）
         /// </summary>
         /// <param name="name">字段名称</param>
         /// <param name="value">字段值</param>
         public void Add(string name, object value)
         {
-            object[] values = value as object[];
-            if (values == null)
+            Array values = value as Array;
+            if (values == null || value is byte[])
             {
                 conditions.Add(name + " = " + AddParameter(value));
                 return;

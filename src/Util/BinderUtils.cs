@@ -22,7 +22,7 @@ namespace TELNERA.Util
                     continue;
 
                 Type type = Nullable.GetUnderlyingType(propInfo.PropertyType) ?? propInfo.PropertyType;
-                propInfo.SetValue(entity, Convert.ChangeType(value, type), null);
+                propInfo.SetValue(entity, type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type), null);
             }
         }
     }
