@@ -140,7 +140,11 @@ namespace TELNERA.Business
         public virtual object Get(object id)
         {
             if (!id.ToString().Contains("="))
-                return Get(CurrentTableName + "." + PrimaryKey + "=@p0", new IDbDataParameter[] { DbHelper.MakeParameter("@p0", id.ToString()) });
+            {
+                SqlFilter filter = new SqlFilter(DbHelper);
+                filter.Add(CurrentTableName + "." + PrimaryKey, id.ToString());
+                return Get(filter.FilterSql, filter.FilterParameters.ToArray());
+            }
             else
                 return Get(id.ToString(), null);
         }
