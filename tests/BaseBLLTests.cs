@@ -69,6 +69,11 @@ namespace TELNERA.Tests
         {
             return base.Add(entity);
         }
+
+        public new int Update(object entity)
+        {
+            return base.Update(entity);
+        }
     }
 
     public class BaseBLLTests
@@ -346,6 +351,11 @@ namespace TELNERA.Tests
             notes.Add(note);
             Assert.Equal("hello", ((Note)notes.Get(1)).Text);
             Assert.Equal(DayOfWeek.Friday, ((Note)notes.Get(1)).Day);
+            note.Id = 2;
+            notes.Add(note);
+            note.Text = "bye";
+            Assert.Equal(1, notes.Update(note));
+            Assert.Equal("hello", ((Note)notes.Get(1)).Text);
 
             ItemBLL bll = Seeded();
             bll.ExecNonQuery(CreateItem.Replace("Item", "Archive"));

@@ -7,7 +7,7 @@ using System.Reflection;
 namespace TELNERA.ORM
 {
     /// <summary>
-    /// 实体与表的映射信息（[Table] 指定表名，[Key] 主键，[DatabaseGenerated(Identity)] 自动编号）
+    /// 实体与表的映射信息（[Table] 指定表名，[Key] 主键（缺省为 Id），[DatabaseGenerated(Identity)] 自动编号）
     /// </summary>
     public class EntityInfo
     {
@@ -87,6 +87,9 @@ namespace TELNERA.ORM
                     entityInfo.PKColumns.Add(column);
                 fields.Add(column.ColumnName);
             }
+            //没有 [Key] 时，Id 列为主键（同 BaseBLL 的默认主键）
+            if (entityInfo.PKColumns.Count == 0)
+                entityInfo.PKColumns.AddRange(entityInfo.Columns.FindAll(column => column.ColumnName == "Id"));
             entityInfo.DetailFields = string.Join(",", fields);
             entityInfo.ListFields = entityInfo.DetailFields;
             return entityInfo;
