@@ -496,7 +496,7 @@ namespace TELNERA.Business
                 }
             }
             DataTable dt = DbHelper.Fill(sqlStr.ToString(), parameters);
-            return DataTableToList(dt); ;
+            return DataTableToList(dt);
         }
 
         /// <summary>
@@ -556,7 +556,7 @@ namespace TELNERA.Business
                 pageListSql = SQLPageList.GetPageListSql(entityInfo.DataSource, entityInfo.ListFields, pageSize, pageIndex, recordCount, sortField, sortType, filter, PrimaryKey, false, DbHelper.ConnectionInfo.ProviderName);
             else
                 pageListSql = SQLPageList.GetPageListSql(entityInfo.DataSource, SelectFields, pageSize, pageIndex, recordCount, sortField, sortType, filter, PrimaryKey, false, DbHelper.ConnectionInfo.ProviderName);
-            DataTable dt = DbHelper.Fill(pageListSql.ToString(), parameters);
+            DataTable dt = DbHelper.Fill(pageListSql, parameters);
             return DataTableToList(dt);
         }
 
