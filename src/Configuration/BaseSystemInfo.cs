@@ -130,7 +130,7 @@ namespace TELNERA.Configuration
         /// <summary>
         /// 在线检查
         /// </summary>
-        public static int OnLineTime0ut = 3;
+        public static int OnLineTimeOut = 3;
         /// <summary>
         /// 在线人数
         /// </summary>
